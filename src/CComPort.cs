@@ -77,7 +77,6 @@ namespace LANTALIO
             _port.DtrEnable = true;
             // Discarding the buffers right after opening drops stale bytes, so the first reply is
             // not mixed with old data.
-            _port.ReceivedBytesThreshold = 1;
             try
             {
 
@@ -85,6 +84,7 @@ namespace LANTALIO
                 //清空缓存
                 _port.DiscardInBuffer();
                 _port.DiscardOutBuffer();
+                _port.ReceivedBytesThreshold = 1;
 
             }
             catch
