@@ -202,7 +202,7 @@ namespace LANTALIO
         }
 
         /// <summary>
-        /// Writes the temperature and humidity corrections to the two registers at 0x0002 with
+        /// Writes the temperature and humidity corrections to the two registers at 0x0004 with
         /// function 0x10. The 13-byte frame is 7 header bytes, 4 data bytes and the CRC.
         /// </summary>
         public bool SetTHModify(byte addr, ParameterCfg paramterCfg)
@@ -212,7 +212,7 @@ namespace LANTALIO
             data1[0] = 0xF8;
             data1[1] = 0x10;
             data1[2] = 0x00;
-            data1[3] = 0x02;
+            data1[3] = 0x04;
             data1[4] = 0x00;
             data1[5] = 0x02;
             data1[6] = 0x04;
