@@ -48,11 +48,6 @@ namespace LANTALIO
             }
         }
 
-        private void Real_FormClosed(object sender, FormClosedEventArgs e)
-        {
-            timer1.Stop();
-        }
-
         #region Windows 窗体设计器生成的代码
 
         private IContainer components;
@@ -156,7 +151,6 @@ namespace LANTALIO
             this.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             this.Name = "Real";
             this.Text = "Real";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Real_FormClosed);
             this.Load += new System.EventHandler(this.Real_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();

@@ -95,7 +95,7 @@ namespace Transmitter
             }
         }
 
-        public static ushort Crc(byte[] frame, int len)
+        static ushort Crc(byte[] frame, int len)
         {
             ushort crc = 0xFFFF;
             for (int i = 0; i < len; i++)
