@@ -27,9 +27,16 @@ namespace LANTALIO.Tests
                     new object[] { saved.m_ComPort, saved.m_Baudrate, saved.m_Parity, saved.m_Stop });
                 Assert.Equal("串口打开失败.", h.Status); // there is no COM2
 
+                // With even parity each reopen works, the second with the same settings too: Form1
+                // rereads the device after the open, so the mark in the correction register arrives.
                 Harness.Type(page, "TB_COM", "1");
-                Harness.Fire(page, "LBL_SAVE_MouseDown");
-                Assert.Equal("串口打开成功.", h.Status);
+                foreach (short mark in new short[] { 11, 12 })
+                {
+                    h.SetRegisters(0x0004, mark);
+                    Harness.Fire(page, "LBL_SAVE_MouseDown");
+                    Assert.Equal("串口打开成功.", h.Status);
+                    Assert.Equal(mark, Form1._param.m_ParameterCfg.s16TempModify);
+                }
             }
         }
 
