@@ -102,7 +102,7 @@ namespace LANTALIO
             int BUFFSIZE = System.Runtime.InteropServices.Marshal.SizeOf(obj);
             byte[] arr = new byte[BUFFSIZE];
             IntPtr buff = System.Runtime.InteropServices.Marshal.AllocHGlobal(BUFFSIZE);
-            System.Runtime.InteropServices.Marshal.StructureToPtr(obj, buff, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(obj, buff, false);
             System.Runtime.InteropServices.Marshal.Copy(buff, arr, 0, BUFFSIZE);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(buff);
             return arr;
@@ -110,16 +110,17 @@ namespace LANTALIO
         }
 
         /// <summary>
-        /// Any exception from the copy is only logged. The returned struct is then built from
-        /// whatever the unmanaged buffer held, not from array.
+        /// Any exception from the copy, such as an array too short for the struct, is logged and
+        /// thrown again.
         /// </summary>
         public static void ArrayToStruct(byte[] array, ref Object obj, int startoffset)
         {
             int size = System.Runtime.InteropServices.Marshal.SizeOf(obj);
 
             IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
-            // This first conversion reads memory that has just been allocated and not yet written.
-            // Its result is overwritten on the next call below.
+            System.Runtime.InteropServices.Marshal.Copy(new byte[size], 0, buffer, size);
+            // This first conversion reads the zeroed buffer. Its result is overwritten on the next
+            // call below.
             obj = System.Runtime.InteropServices.Marshal.PtrToStructure(buffer, obj.GetType());
             try
             {
@@ -128,6 +129,8 @@ namespace LANTALIO
             catch (Exception err)
             {
                 Console.WriteLine(err.ToString());
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
+                throw;
             }
             obj = System.Runtime.InteropServices.Marshal.PtrToStructure(buffer, obj.GetType());
             System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);

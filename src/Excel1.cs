@@ -18,6 +18,7 @@ namespace LANTALIO
         /// <param name="strFileName">保存的目标文件</param>
         public static void ExcelExport(DataGridView lv, string str1, string strFileName)
         {
+            Microsoft.Office.Interop.Excel.Application oXL = null;
             try
             {
                 // Row count includes the trailing new-row line, so a count of 1 means no data
@@ -27,7 +28,6 @@ namespace LANTALIO
                     MessageBox.Show("无保存数据", "提示");
                     return;
                 }
-                Microsoft.Office.Interop.Excel.Application oXL;
                 Microsoft.Office.Interop.Excel.Workbook oWB;
                 Microsoft.Office.Interop.Excel.Worksheet oSheet;
                 Microsoft.Office.Interop.Excel.Range oRange;
@@ -94,8 +94,13 @@ namespace LANTALIO
             }
             catch (Exception theException)
             {
-                // Any failure, including Excel not being installed, is only shown to the user, and
-                // the Excel process is not quit on this path.
+                // Any failure, including Excel not being installed, is shown to the user. An Excel
+                // already started is quit without saving.
+                if (oXL != null)
+                {
+                    oXL.DisplayAlerts = false;
+                    oXL.Quit();
+                }
                 MessageBox.Show(theException.Message, "错误提示");
             }
         }

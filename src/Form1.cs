@@ -304,9 +304,9 @@ namespace LANTALIO
             // without rebuilding it, so its state is kept.
             if (ViewType_Now == 0)
                 return;
-            // Controls.Clear removes the hosted page but does not dispose it. That is why the live
-            // and logging pages are closed explicitly.
-            Panel_GN.Controls.Clear();
+            // The hosted page is disposed as it is removed. The live and logging pages are also
+            // closed explicitly.
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             if (ViewType_Now == 5)
                 form_Real.Close();
@@ -373,7 +373,7 @@ namespace LANTALIO
             LBL_TURN.ForeColor = Color.White;
             if (ViewType_Now == 1)
                 return;
-            Panel_GN.Controls.Clear();
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             if (ViewType_Now == 5)
                 form_Real.Close();
@@ -435,7 +435,7 @@ namespace LANTALIO
             LBL_TURN.ForeColor = Color.White;
             if (ViewType_Now == 2)
                 return;
-            Panel_GN.Controls.Clear();
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             if (ViewType_Now == 5)
                 form_Real.Close();
@@ -492,7 +492,7 @@ namespace LANTALIO
 
             if (ViewType_Now == 3)
                 return;
-            Panel_GN.Controls.Clear();
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             // Only the live page needs closing, since the page being opened is the logging page
             // itself.
@@ -565,7 +565,7 @@ namespace LANTALIO
             LBL_TURN.ForeColor = Color.White;
             if (ViewType_Now == 5)
                 return;
-            Panel_GN.Controls.Clear();
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             // Leaving the logging page closes it. Its data is lost unless it was saved before the
             // switch.
@@ -624,7 +624,7 @@ namespace LANTALIO
 
             if (ViewType_Now == 4)
                 return;
-            Panel_GN.Controls.Clear();
+            while (Panel_GN.Controls.Count > 0) Panel_GN.Controls[0].Dispose();
 
             if (ViewType_Now == 5)
                 form_Real.Close();

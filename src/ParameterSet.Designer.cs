@@ -113,11 +113,10 @@ namespace LANTALIO
             ParameterCfg ecfg_tmp;
             if (_com_modbus.GetDeviceType() == DeviceType.DT_TH5)
             {
-                if (_com_modbus.GetComnCfg_TH5(out ecfg_tmp))
+                //湿温修正 设计为输入寄存器模块参数
+                InputCfg_TH5 input_cfg;
+                if (_com_modbus.GetComnCfg_TH5(out ecfg_tmp) && _com_modbus.GetInputCfg_TH5(out input_cfg))//读取输入寄存器
                 {
-                    //湿温修正 设计为输入寄存器模块参数
-                    InputCfg_TH5 input_cfg;
-                    _com_modbus.GetInputCfg_TH5(out input_cfg);//读取输入寄存器
                     ecfg_tmp.s16TempModify = input_cfg.sTempB;
                     ecfg_tmp.s16HumModify = input_cfg.sHumB;
                     Form1._param.m_ParameterCfg = ecfg_tmp;
@@ -464,6 +463,8 @@ namespace LANTALIO
             progressBar1.Value = 90;
             Thread.Sleep(200);
             progressBar1.Visible = false;
+            // No device answered: the port goes back to the saved settings.
+            _comPort.Open(_param.m_ComPort, _param.m_Baudrate, _param.m_Parity, _param.m_Stop);
             LBL_INFO1.Text = "识别失败!";
         }
 

@@ -123,6 +123,25 @@ namespace LANTALIO.Tests
             object back = new ParameterCfg();
             CArithmetic.ArrayToStruct(bytes, ref back, 0);
             Assert.Equal(cfg, (ParameterCfg)back);
+
+            // An array too short for the struct past the offset is an error, not a struct.
+            Assert.ThrowsAny<ArgumentException>(() => CArithmetic.ArrayToStruct(bytes, ref back, 4));
+
+            // A struct with a string field: the buffers hold pointers, and none may be taken from
+            // memory that was never written.
+            for (int i = 0; i < 20; i++)
+            {
+                Named named = new Named();
+                named.Name = "TH" + i;
+                object text = new Named();
+                CArithmetic.ArrayToStruct(CArithmetic.StructToArray(named), ref text, 0);
+                Assert.Equal(named.Name, ((Named)text).Name);
+            }
+        }
+
+        struct Named
+        {
+            public string Name;
         }
     }
 }
