@@ -14,8 +14,7 @@ namespace LANTALIO
             byte crc_hi = 0xFF; /* high CRC byte initialized */
             byte crc_lo = 0xFF;
             UInt16 x;
-            UInt16 a, b, c, i;
-            UInt16 crc;
+            UInt16 a, b, i;
 
             // i is a UInt16, so this loop never ends if len is 65536 or more. All the frames here
             // are far shorter.
@@ -24,7 +23,7 @@ namespace LANTALIO
 
                 x = (UInt16)(crc_hi * 256 + crc_lo);
 
-                a = (UInt16)buf[i];
+                a = buf[i];
 
                 for (int j = 0; j < 8; j++)
                 {
@@ -44,11 +43,7 @@ namespace LANTALIO
             }
 
             /* compose the crc */
-            c = (UInt16)(crc_hi * 256 + crc_lo);
-
-            crc = c;
-
-            return crc;
+            return (UInt16)(crc_hi * 256 + crc_lo);
         }
 
         /// <summary>

@@ -179,7 +179,6 @@ namespace LANTALIO
         {
             int len;
             byte[] Data;
-            int rIdx = 0;
 
             try
             {
@@ -200,9 +199,6 @@ namespace LANTALIO
 
                     //读取一帧数据没那么快, 稍等一下...
                     System.Threading.Thread.Sleep(6);
-
-
-                    rIdx++;
                 }
 
                 byte[] retData = new byte[len];

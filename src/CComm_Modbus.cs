@@ -217,7 +217,7 @@ namespace LANTALIO
             data1[5] = 0x02;
             data1[6] = 0x04;
 
-            byte[] datbyts = new byte[2];
+            byte[] datbyts;
 
             datbyts = BitConverter.GetBytes(paramterCfg.s16TempModify);
             data1[7] = datbyts[1];
@@ -312,7 +312,7 @@ namespace LANTALIO
             data1[4] = 0x00;
             data1[5] = 0x06;
             data1[6] = 0x0C;
-            byte[] datbyts = new byte[2];
+            byte[] datbyts;
 
             datbyts = BitConverter.GetBytes(paramterCfg.s16Addr);
             data1[7] = datbyts[1];
@@ -460,7 +460,7 @@ namespace LANTALIO
             data1[5] = 0x0A;
             data1[6] = 0x14;
 
-            byte[] datbyts = new byte[2];
+            byte[] datbyts;
 
             datbyts = BitConverter.GetBytes(bdCfg.s16TempOutL);
             data1[7] = datbyts[1];
@@ -926,7 +926,7 @@ namespace LANTALIO
             data1[5] = 0x04;
             data1[6] = 0x08;
 
-            byte[] datbyts = new byte[2];
+            byte[] datbyts;
 
             datbyts = BitConverter.GetBytes(paramterCfg.s16Addr);
             data1[7] = datbyts[1];
@@ -988,7 +988,7 @@ namespace LANTALIO
             data1[5] = 0x02;
             data1[6] = 0x04;
 
-            byte[] datbyts = new byte[2];
+            byte[] datbyts;
 
             datbyts = BitConverter.GetBytes(paramterCfg.s16TempModify);
             data1[7] = datbyts[1];

@@ -231,7 +231,7 @@ namespace LANTALIO.Tests
                 Assert.Equal(new[] { "-10.0", "90.0", "5.0", "95.0", "10.0", "11.0", "50.0", "49.0", "90.0", "91.0" },
                     Array.ConvertAll(new[] { "TB_TEMPL", "TB_TEMPH", "TB_HUML", "TB_HUMH", "TB_BD1T", "TB_BD1R",
                         "TB_BD2T", "TB_BD2R", "TB_BD3T", "TB_BD3R" }, n => Harness.Text(page, n)));
-                Assert.Equal(490, (int)Form1._param.m_BDCfg.s16HumBD2Real);
+                Assert.Equal(490, Form1._param.m_BDCfg.s16HumBD2Real);
 
                 Harness.Type(page, "TB_TEMPL", "-40");
                 Harness.Type(page, "TB_BD3R", "92.3");
